@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GroundDestroyer : MonoBehaviour
+	{	
+	void  Start ()
+	{
+	}
+	
+	void  Update ()
+	{
+	}
+	}
