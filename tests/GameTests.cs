@@ -258,6 +258,15 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void ExitGameOnThePauseScreenSavesTheScoreWhereTheTitleReadsIt() {
+		Play("return", "0.6");
+		GameManager.Singleton().savedScore = 50;
+		Play("Pause", "click exit game");
+		Assert.True(Host.quit);
+		Assert.StartsWith("screen: high score: 50 |", Restart());
+	}
+
+	[Fact]
 	public void OnADiagonalTheBodyHoldsUntilBothCoordinatesReachTheNextGridPoint() {
 		Play("return", "0.6", "0.1333 Horizontal=1", "0.05 Horizontal=1 Vertical=1");
 		Assert.Equal((0.5f, 0f), (Body(Player).position.x, Body(Player).position.z));

@@ -48,11 +48,11 @@ public class PauseScreen : MonoBehaviour
 				
 				if( GUILayout.Button( "exit game" ) )
 				{
-					int theHighScore = PlayerPrefs.GetInt("HighScore");
+					int theHighScore = PlayerPrefs.GetInt("highScore");
 					int theNewScore = GameManager.Singleton().savedScore;
 					
 					if (theNewScore > theHighScore)
-						PlayerPrefs.SetInt("HighScore", theNewScore);
+						PlayerPrefs.SetInt("highScore", theNewScore);
 			
 					Application.Quit();
 				}
