@@ -240,7 +240,7 @@ public static class Program {
 
 	static GameObject Shadow(GameObject aCharacter, string aName) {
 		GameObject theShadow = Make("shadow " + aName, aCharacter, new Vector3(0, -0.5f, 0));
-		theShadow.AddComponent<Projector>().enabled = false;
+		theShadow.AddComponent<Projector>();
 		return theShadow;
 	}
 

@@ -137,7 +137,7 @@ namespace UnityEngine {
 	public class Component : Object {
 		internal GameObject go;
 
-		public override string name { get => go.name; set => go.name = value; }
+		public override string name => go.name;
 
 		public GameObject gameObject => go;
 

@@ -134,8 +134,7 @@ namespace UnityEngine {
 			isGrounded = false;
 			foreach (Collider theGround in Physics.Solids()) {
 				Vector3 theAway = theGround.Center - thePosition;
-				float theReach = theGround.Half.x + theGround.Round;
-				if (Math.Abs(theAway.x) > theReach || Math.Abs(theAway.z) > theGround.Half.z + theGround.Round)
+				if (Math.Abs(theAway.x) > theGround.Half.x + theGround.Round || Math.Abs(theAway.z) > theGround.Half.z + theGround.Round)
 					continue;
 				if (theGround.Top > theBottom + theStep || theGround.Top < thePosition.y - radius - 0.001f)
 					continue;
