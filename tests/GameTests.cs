@@ -226,6 +226,12 @@ public class GameTests {
 		Assert.True(Host.quit);
 		Host.quit = false;
 		Assert.StartsWith("screen: high score: 20 |", Play("click restart", ""));
+		// rubble of a stomp just before death is still collected after the save: restart saves the score the screen shows
+		Play("return", "0.6", "Stomp", "2", "17.6", "Stomp");
+		for (int n = 0; n < 60 && !Play("0.5").Contains("text: x_x"); n++)
+			;
+		Assert.StartsWith("screen: you died score: 56 new high score! |", Play("3"));
+		Assert.StartsWith("screen: high score: 56 |", Play("click restart", ""));
 	}
 
 	[Fact]

@@ -42,12 +42,14 @@ public class GameOverScreen : MonoBehaviour
 		
 				if( GUILayout.Button( "restart" ) )
 				{
+					if (theNewScore > theHighScore) PlayerPrefs.SetInt("highScore", theNewScore);
 					GameManager.Singleton().Unpause();
 					GameManager.Singleton().ResetGame();
 				}
 				
 				if( GUILayout.Button( "exit game" ) )
 				{
+					if (theNewScore > theHighScore) PlayerPrefs.SetInt("highScore", theNewScore);
 					Application.Quit();
 				}
 		GUILayout.FlexibleSpace();
