@@ -13,8 +13,8 @@ public class AttackZone : MonoBehaviour
 	Collider[] theColliders = Physics.OverlapSphere(transform.position + transform.TransformDirection(offset), radius);
 	
 	Damageable theDmgable;
-	foreach (Collider cTheCollider in theColliders) {
-		theDmgable = (Damageable)cTheCollider.GetComponent (typeof(Damageable));
+	foreach (Collider theCollider in theColliders) {
+		theDmgable = (Damageable)theCollider.GetComponent (typeof(Damageable));
 		if (theDmgable && theDmgable.team != team) theDmgable.StartCoroutine_Auto(theDmgable.TakeDamage(damage));
 	}
 	}

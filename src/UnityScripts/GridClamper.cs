@@ -23,10 +23,10 @@ public class GridClamper : MonoBehaviour
 			isMovingDiagonal = false;
 			
 			float xDist = Mathf.Abs (theResultPos.x - lastClampPos.x);
-			float yDist = Mathf.Abs (theResultPos.z - lastClampPos.z);
-			float zDist = Mathf.Abs (theResultPos.y - lastClampPos.y);
+			float zDist = Mathf.Abs (theResultPos.z - lastClampPos.z);
+			float yDist = Mathf.Abs (theResultPos.y - lastClampPos.y);
 			
-			if ((xDist < gridSize || yDist < gridSize) && zDist < gridSize)
+			if ((xDist < gridSize || zDist < gridSize) && yDist < gridSize)
 				{
 					clampedObject.transform.position = lastClampPos;
 					return;
