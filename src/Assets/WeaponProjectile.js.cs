@@ -10,7 +10,7 @@ public class WeaponProjectile : MonoBehaviour {
 	}
 
 	public virtual void  OnCollisionEnter ( Collision aCollision  ){
-		var damageable = (Damageable)(aCollision.collider.GetComponent<Damageable>());
+		var damageable = aCollision.collider.GetComponent<Damageable>();
 		if(damageable && damageable.team != team)
 		{
 			var attackZone = (AttackZone)(Instantiate(damageEffect, transform.position, transform.rotation));

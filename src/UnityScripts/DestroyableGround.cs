@@ -13,7 +13,7 @@ public class DestroyableGround : MonoBehaviour
 	
 	public void  OnTriggerEnter ( Collider aCollider  )
 	{
-	if ((GroundDestroyer)aCollider.GetComponent(typeof(GroundDestroyer)))
+	if (aCollider.GetComponent(typeof(GroundDestroyer)))
 		{
 			Vector3 lowerPos = transform.position;
 			lowerPos.y -= 0.5f;

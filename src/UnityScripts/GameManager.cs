@@ -20,7 +20,7 @@ public class GameManager
 	public GameObject mainCameraObject;
 	public int savedScore;
 	
-	object originalFixedDeltaTime;
+	float originalFixedDeltaTime;
 	bool isPaused;
 	bool isGameWon;
 	bool isGameOver;
@@ -96,7 +96,7 @@ public class GameManager
 	{
 	if (!isPaused) return;
 	
-	Time.fixedDeltaTime = System.Convert.ToSingle (originalFixedDeltaTime);
+	Time.fixedDeltaTime = originalFixedDeltaTime;
 	Time.timeScale = 1;
 	isPaused = false;
 	}

@@ -13,7 +13,7 @@ public class HitEffectsOnImpact : MonoBehaviour
 		
 		if (aCollider.gameObject != callbackObject)
 			{
-			if ((Damageable)aCollider.GetComponent(typeof(Damageable)))
+			if (aCollider.GetComponent(typeof(Damageable)))
 				{
 				Instantiate (hitEffects, transform.position, transform.rotation);
 				if (callbackObject) callbackObject.SendMessage("DidHitObject");
